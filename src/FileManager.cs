@@ -111,9 +111,9 @@ public class FileManager : MonoSingleton<FileManager> {
 			System.Console.WriteLine("The file could not be read:");
 			System.Console.WriteLine(e.Message);
 			Debug.Log(e.Message);
-			// Any read failure returns an empty string. /Json is created so that a later WriteFile
-			// directly under it can succeed.
-			Directory.CreateDirectory(persistentDataPath + "/Json");
+			// Any read failure returns an empty string. The file's folder is created so that a later
+			// WriteFile to the same path can succeed.
+			Directory.CreateDirectory(Path.GetDirectoryName(persistentDataPath + path));
 			return result;
 		}
 		return result;

@@ -211,17 +211,17 @@ public class GameController : MonoBehaviour
             // Option[0], [1] and [2] in the same order they were saved.
             if (gameObject.GetComponent<CartObject>() != null)
             {
-                gameObject.GetComponent<CartObject>()._moveVelo = levelEditorRoot.Option[0] / 10;
-                gameObject.GetComponent<CartObject>()._waitTime = levelEditorRoot.Option[1] / 10;
-                gameObject.GetComponent<CartObject>()._distance = levelEditorRoot.Option[2] / 10;
+                gameObject.GetComponent<CartObject>()._moveVelo = levelEditorRoot.Option[0] / 10f;
+                gameObject.GetComponent<CartObject>()._waitTime = levelEditorRoot.Option[1] / 10f;
+                gameObject.GetComponent<CartObject>()._distance = levelEditorRoot.Option[2] / 10f;
 
             }
 
             if (gameObject.GetComponent<PatrolCarObject>() != null)
             {
-                gameObject.GetComponent<PatrolCarObject>()._moveVelo = levelEditorRoot.Option[0] / 10;
-                gameObject.GetComponent<PatrolCarObject>()._waitTime = levelEditorRoot.Option[1] / 10;
-                gameObject.GetComponent<PatrolCarObject>()._distance = levelEditorRoot.Option[2] / 10;
+                gameObject.GetComponent<PatrolCarObject>()._moveVelo = levelEditorRoot.Option[0] / 10f;
+                gameObject.GetComponent<PatrolCarObject>()._waitTime = levelEditorRoot.Option[1] / 10f;
+                gameObject.GetComponent<PatrolCarObject>()._distance = levelEditorRoot.Option[2] / 10f;
 
             }
 
@@ -244,17 +244,17 @@ public class GameController : MonoBehaviour
 
             if (gameObject.GetComponent<CartObject>() != null)
             {
-                gameObject.GetComponent<CartObject>()._moveVelo = levelEditorRoot.Option[0] / 10;
-                gameObject.GetComponent<CartObject>()._waitTime = levelEditorRoot.Option[1] / 10;
-                gameObject.GetComponent<CartObject>()._distance = levelEditorRoot.Option[2] / 10;
+                gameObject.GetComponent<CartObject>()._moveVelo = levelEditorRoot.Option[0] / 10f;
+                gameObject.GetComponent<CartObject>()._waitTime = levelEditorRoot.Option[1] / 10f;
+                gameObject.GetComponent<CartObject>()._distance = levelEditorRoot.Option[2] / 10f;
 
             }
 
             if (gameObject.GetComponent<PatrolCarObject>() != null)
             {
-                gameObject.GetComponent<PatrolCarObject>()._moveVelo = levelEditorRoot.Option[0] / 10;
-                gameObject.GetComponent<PatrolCarObject>()._waitTime = levelEditorRoot.Option[1] / 10;
-                gameObject.GetComponent<PatrolCarObject>()._distance = levelEditorRoot.Option[2] / 10;
+                gameObject.GetComponent<PatrolCarObject>()._moveVelo = levelEditorRoot.Option[0] / 10f;
+                gameObject.GetComponent<PatrolCarObject>()._waitTime = levelEditorRoot.Option[1] / 10f;
+                gameObject.GetComponent<PatrolCarObject>()._distance = levelEditorRoot.Option[2] / 10f;
 
             }
         }
@@ -272,17 +272,17 @@ public class GameController : MonoBehaviour
 
             if (gameObject.GetComponent<CartObject>() != null)
             {
-                gameObject.GetComponent<CartObject>()._moveVelo = levelEditorRoot.Option[0] / 10;
-                gameObject.GetComponent<CartObject>()._waitTime = levelEditorRoot.Option[1] / 10;
-                gameObject.GetComponent<CartObject>()._distance = levelEditorRoot.Option[2] / 10;
+                gameObject.GetComponent<CartObject>()._moveVelo = levelEditorRoot.Option[0] / 10f;
+                gameObject.GetComponent<CartObject>()._waitTime = levelEditorRoot.Option[1] / 10f;
+                gameObject.GetComponent<CartObject>()._distance = levelEditorRoot.Option[2] / 10f;
 
             }
 
             if (gameObject.GetComponent<PatrolCarObject>() != null)
             {
-                gameObject.GetComponent<PatrolCarObject>()._moveVelo = levelEditorRoot.Option[0] / 10;
-                gameObject.GetComponent<PatrolCarObject>()._waitTime = levelEditorRoot.Option[1] / 10;
-                gameObject.GetComponent<PatrolCarObject>()._distance = levelEditorRoot.Option[2] / 10;
+                gameObject.GetComponent<PatrolCarObject>()._moveVelo = levelEditorRoot.Option[0] / 10f;
+                gameObject.GetComponent<PatrolCarObject>()._waitTime = levelEditorRoot.Option[1] / 10f;
+                gameObject.GetComponent<PatrolCarObject>()._distance = levelEditorRoot.Option[2] / 10f;
 
             }
         }
@@ -300,17 +300,17 @@ public class GameController : MonoBehaviour
 
             if (gameObject.GetComponent<CartObject>() != null)
             {
-                gameObject.GetComponent<CartObject>()._moveVelo = levelEditorRoot.Option[0] / 10;
-                gameObject.GetComponent<CartObject>()._waitTime = levelEditorRoot.Option[1] / 10;
-                gameObject.GetComponent<CartObject>()._distance = levelEditorRoot.Option[2] / 10;
+                gameObject.GetComponent<CartObject>()._moveVelo = levelEditorRoot.Option[0] / 10f;
+                gameObject.GetComponent<CartObject>()._waitTime = levelEditorRoot.Option[1] / 10f;
+                gameObject.GetComponent<CartObject>()._distance = levelEditorRoot.Option[2] / 10f;
 
             }
 
             if (gameObject.GetComponent<PatrolCarObject>() != null)
             {
-                gameObject.GetComponent<PatrolCarObject>()._moveVelo = levelEditorRoot.Option[0] / 10;
-                gameObject.GetComponent<PatrolCarObject>()._waitTime = levelEditorRoot.Option[1] / 10;
-                gameObject.GetComponent<PatrolCarObject>()._distance = levelEditorRoot.Option[2] / 10;
+                gameObject.GetComponent<PatrolCarObject>()._moveVelo = levelEditorRoot.Option[0] / 10f;
+                gameObject.GetComponent<PatrolCarObject>()._waitTime = levelEditorRoot.Option[1] / 10f;
+                gameObject.GetComponent<PatrolCarObject>()._distance = levelEditorRoot.Option[2] / 10f;
 
             }
         }

@@ -83,6 +83,7 @@ public class MainView : ViewBase
         _btnGold.onClick.RemoveAllListeners();
         _btnGold.onClick.AddListener(() =>
         {
+            OnClickGold(_btnGold.gameObject);
         });
 
         _btnGameCenter_l.onClick.RemoveAllListeners();
@@ -186,10 +187,17 @@ public class MainView : ViewBase
         
         // Read once per Initialize, so the value is not updated while the menu stays open.
         _isTimeReward = MonoSingleton<MainManager>.Instance.GetCanGetTimeReward();
+        // When due, the daily popup shows over the menu; the stamp holds it back for a day.
+        if (_isTimeReward)
+        {
+            MonoSingleton<MainManager>.Instance.SetTimeReward();
+            MonoSingleton<UIManager>.Instance.Show<EveryDayPopup>();
+        }
 
         MonoSingleton<MainManager>.Instance.SetVideoAds(true);
 
         Refresh();
+        Refresh_ItemList();
     }
 
     /// <summary>

@@ -1,0 +1,178 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The driving screen. It counts crashes, gold, stars and the missions left under GameRoot's
+/// MissionObject, pauses the run, and ends it lost or cleared.
+/// </summary>
+public class GameView : ViewBase
+{
+    protected Button _btnPause;
+    protected GearButton _btnGear;
+    protected Text _lblCrash;
+    protected Text _lblGold;
+    protected Text _lblMission;
+    protected TutorialPointerImage _imgPointer;
+
+    protected GameMode _gameMode;
+    protected int _stageNumber;
+    protected int _crashCount;
+    protected int _gold;
+    protected int _star;
+    protected bool _isEnd;
+    protected Transform _missionObject;
+
+    // The run is lost on the crash after the third.
+    public const int MAX_CRASH = 3;
+    public const int COIN_GOLD = 10;
+
+    public static string GetViewName() { return "GameView"; }
+
+    protected override void SetChild()
+    {
+        _btnPause = transform.Find("btnPause").GetComponent<Button>();
+        _btnGear = transform.Find("btnGear").GetComponent<GearButton>();
+        _lblCrash = transform.Find("lblCrash").GetComponent<Text>();
+        _lblGold = transform.Find("lblGold").GetComponent<Text>();
+        _lblMission = transform.Find("lblMission").GetComponent<Text>();
+        _imgPointer = transform.Find("imgPointer").GetComponent<TutorialPointerImage>();
+
+        _btnPause.onClick.RemoveAllListeners();
+        _btnPause.onClick.AddListener(() =>
+        {
+            OnClickPause(_btnPause.gameObject);
+        });
+    }
+
+    public override void Initialize(Dictionary<string, object> options)
+    {
+        SetChild();
+
+        // A retry from the pause popup arrives with time still stopped.
+        Time.timeScale = 1;
+
+        if (options.ContainsKey("gameMode"))
+            _gameMode = (GameMode)options["gameMode"];
+        if (options.ContainsKey("stageNumber"))
+            _stageNumber = (int)options["stageNumber"];
+
+        _imgPointer.Hide();
+    }
+
+    /// <summary>
+    /// Called by GameController once the level is built: hands the controls to the player's car
+    /// (the first child of the Player group) and starts counting the missions.
+    /// </summary>
+    public void SetChild2()
+    {
+        GameObject.Find("Player").transform.GetChild(0).GetComponent<PlayerController>().SetButton();
+        _missionObject = GameObject.Find("GameRoot").transform.Find("MissionObject");
+        Refresh();
+    }
+
+    public void Refresh()
+    {
+        _lblCrash.text = _crashCount + " / " + MAX_CRASH;
+        _lblGold.text = _gold.ToString();
+        _lblMission.text = _missionObject.childCount.ToString();
+    }
+
+    public void AddCrashCount(Vector3 point)
+    {
+        if (_isEnd)
+            return;
+        _crashCount++;
+        Instantiate(Resources.Load<GameObject>("Prefabs/Particle/Particle_Crash"), point, Quaternion.identity);
+        Refresh();
+
+        if (_crashCount > MAX_CRASH)
+        {
+            _isEnd = true;
+            Dictionary<string, object> options = new Dictionary<string, object>();
+            options.Add("type", MessagePopupType.MP_TYPE_OK);
+            options.Add("msg", MonoSingleton<TextManager>.Instance.GetText(TextList.GAME_END));
+            options.Add("ok", (Consts.LambdaFunc)(() =>
+            {
+                MonoSingleton<SceneLoader>.Instance.SceneLoad(MainScene.GetScenePath());
+            }));
+            MonoSingleton<UIManager>.Instance.Show<MessagePopup>(options);
+        }
+    }
+
+    public int GetCrashCount()
+    {
+        return _crashCount;
+    }
+
+    public void GetItem(ItemObject.ItemType type, int itemIndex)
+    {
+        if (type == ItemObject.ItemType.coin)
+            _gold += COIN_GOLD;
+        if (type == ItemObject.ItemType.star)
+            ;
+        // ItemObject takes a life only after a crash.
+        if (type == ItemObject.ItemType.life)
+            _crashCount--;
+        Refresh();
+    }
+
+    /// <summary>
+    /// A finished mission has already left MissionObject (ParkingArea and CrossObject move it out
+    /// before destroying it), so the missions left are its children.
+    /// </summary>
+    public void RefreshMission(bool inArea, bool done)
+    {
+        if (inArea)
+            _imgPointer.SetTarget(_btnGear._imgGear[3].transform.position, new Vector3(0, 40, 0));
+        else
+            _imgPointer.Hide();
+        Refresh();
+
+        if (done && !_isEnd && _missionObject.childCount == 0)
+        {
+            _isEnd = true;
+            // Three stars less one a crash, one back a star item; at least one.
+            int star = Mathf.Clamp(3 - _crashCount + _star, 1, 3);
+            MonoSingleton<MainManager>.Instance.SetStageResult(_stageNumber, star, _gold);
+
+            Dictionary<string, object> options = new Dictionary<string, object>();
+            options.Add("title", new string('★', star) + new string('☆', 3 - star));
+            options.Add("gold", _gold);
+            options.Add("ok", (Consts.LambdaFunc)(() =>
+            {
+                MonoSingleton<SceneLoader>.Instance.SceneLoad(MainScene.GetScenePath());
+            }));
+            MonoSingleton<UIManager>.Instance.Show<RewardPopup>(options);
+        }
+    }
+
+    public override void BackKeyAction()
+    {
+        OnClickPause(null);
+    }
+
+    protected void OnClickPause(GameObject go)
+    {
+        if (!MonoSingleton<UIManager>.Instance.IsTopView(GetViewName()) || lockButton)
+            return;
+        ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+        Time.timeScale = 0;
+
+        Dictionary<string, object> options = new Dictionary<string, object>();
+        options.Add("exit", (Consts.LambdaFunc)(() =>
+        {
+            MonoSingleton<SceneLoader>.Instance.SceneLoad(MainScene.GetScenePath());
+        }));
+        options.Add("retry", (Consts.LambdaFunc)(() =>
+        {
+            MonoSingleton<SceneLoader>.Instance.SceneLoad(GameScene.GetScenePath(), _stageNumber, _gameMode);
+        }));
+        options.Add("continue", (Consts.LambdaFunc)(() =>
+        {
+            Time.timeScale = 1;
+        }));
+        options.Add("multi", _gameMode == GameMode.GM_MULTI);
+        MonoSingleton<UIManager>.Instance.Show<GamePausePopup>(options);
+    }
+}
