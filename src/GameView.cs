@@ -4,7 +4,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The driving screen. It counts crashes, gold, stars and the missions left under GameRoot's
-/// MissionObject, pauses the run, and ends it lost or cleared.
+/// MissionObject, pauses the run, and ends it lost or cleared. A stage run starts with its tutorial;
+/// the other modes race a ghost. While MetaInfo.debugRecord is set the run is recorded.
 /// </summary>
 public class GameView : ViewBase
 {
@@ -22,6 +23,10 @@ public class GameView : ViewBase
     protected int _star;
     protected bool _isEnd;
     protected Transform _missionObject;
+    protected Transform _car;
+    protected GhostObject _ghost;
+    protected Consts.RecordCar _record = new Consts.RecordCar();
+    protected int _frame;
 
     // The run is lost on the crash after the third.
     public const int MAX_CRASH = 3;
@@ -66,9 +71,56 @@ public class GameView : ViewBase
     /// </summary>
     public void SetChild2()
     {
-        GameObject.Find("Player").transform.GetChild(0).GetComponent<PlayerController>().SetButton();
+        _car = GameObject.Find("Player").transform.GetChild(0);
+        _car.GetComponent<PlayerController>().SetButton();
         _missionObject = GameObject.Find("GameRoot").transform.Find("MissionObject");
         Refresh();
+
+        if (_gameMode != GameMode.GM_STAGE)
+        {
+            Consts.RecordCar record = MonoSingleton<FileManager>.Instance.ReadRecordCar(_stageNumber);
+            _ghost = new GameObject("Ghost").AddComponent<GhostObject>();
+            _ghost.SetRecordCar(record);
+            _ghost.SetCar(record.carIndex);
+        }
+        // TutorialPopup plays stages 1 to 4 only; time stands still until it calls back.
+        else if (_stageNumber > 0 && _stageNumber < 5)
+        {
+            Time.timeScale = 0;
+            Dictionary<string, object> options = new Dictionary<string, object>();
+            options.Add("stageNum", _stageNumber);
+            options.Add("targetPos", transform.Find(_stageNumber == 3 ? "btnHand" : "btnCameraControl").localPosition);
+            options.Add("exit", (Consts.LambdaFunc)(() => { Time.timeScale = 1; }));
+            MonoSingleton<UIManager>.Instance.Show<TutorialPopup>(options);
+        }
+    }
+
+    // One frame of the run (60 a second of game time): the recording and the ghost's replay.
+    void FixedUpdate()
+    {
+        if (_isEnd)
+            return;
+        if (Consts.MetaInfo.debugRecord)
+            _record.SetData(_car.position, _car.eulerAngles, _frame);
+        int ghost = _ghost == null ? 0 : _ghost.SetAnimation(_frame, Time.deltaTime);
+        if (ghost >= 2)
+        {
+            Debug.Log(ghost == 2 ? "Ghost clear" : "Ghost over");
+            Destroy(_ghost.gameObject);
+        }
+        _frame++;
+    }
+
+    void SaveRecord(bool clear)
+    {
+        if (!Consts.MetaInfo.debugRecord)
+            return;
+        if (clear)
+            _record.gameClearFrame = _frame;
+        else
+            _record.gameOverFrame = _frame;
+        _record.carIndex = MonoSingleton<MainManager>.Instance.GetCarIndex();
+        MonoSingleton<FileManager>.Instance.WriteRecordCar(_record, _stageNumber);
     }
 
     public void Refresh()
@@ -89,6 +141,7 @@ public class GameView : ViewBase
         if (_crashCount > MAX_CRASH)
         {
             _isEnd = true;
+            SaveRecord(false);
             Dictionary<string, object> options = new Dictionary<string, object>();
             options.Add("type", MessagePopupType.MP_TYPE_OK);
             options.Add("msg", MonoSingleton<TextManager>.Instance.GetText(TextList.GAME_END));
@@ -110,7 +163,7 @@ public class GameView : ViewBase
         if (type == ItemObject.ItemType.coin)
             _gold += COIN_GOLD;
         if (type == ItemObject.ItemType.star)
-            ;
+            _star++;
         // ItemObject takes a life only after a crash.
         if (type == ItemObject.ItemType.life)
             _crashCount--;
@@ -132,6 +185,7 @@ public class GameView : ViewBase
         if (done && !_isEnd && _missionObject.childCount == 0)
         {
             _isEnd = true;
+            SaveRecord(true);
             // Three stars less one a crash, one back a star item; at least one.
             int star = Mathf.Clamp(3 - _crashCount + _star, 1, 3);
             MonoSingleton<MainManager>.Instance.SetStageResult(_stageNumber, star, _gold);

@@ -17,6 +17,8 @@ public class UIManager : MonoSingleton<UIManager>
         DontDestroyOnLoad(uiRoot);
         uiRootTransform = uiRoot.GetComponent<RectTransform>();
         uiRootTransform.sizeDelta = new Vector2(1280, 720);
+        // The UI camera looks at the middle of the screen, so a screen pixel is a world unit.
+        uiRootTransform.position = new Vector3(640, 360, 0);
     }
 
     void Update()

@@ -10,7 +10,7 @@ namespace Consts
 		public static bool debugFrame = false;
 		public static bool debugRecord = false;
 		public static bool debugStageOpen = false;
-		public static int multiGhostIndex = -1;
+		public static int multiGhostIndex = 0;
 
 		public static int startGear = 3;
 		public static float toZeroHandleValue = 20f;
