@@ -48,7 +48,7 @@ namespace UnityEngine
         }
 
         internal static bool Serialized(FieldInfo f)
-            => !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField)))
+            => !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && (f.IsPublic || f.IsDefined(typeof(SerializeField)))
                && (f.FieldType.IsValueType || f.FieldType == typeof(string) || typeof(Object).IsAssignableFrom(f.FieldType)
                    || typeof(IList).IsAssignableFrom(f.FieldType) || Plain(f.FieldType));
 

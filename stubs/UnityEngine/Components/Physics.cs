@@ -11,7 +11,6 @@ namespace UnityEngine
         public bool useGravity { get; set; } = true;
 
         public void AddForce(Vector3 f) => force += f;
-        public Vector3 GetAccumulatedForce() => force;
     }
 
     public class Collider : Component
