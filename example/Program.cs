@@ -57,13 +57,20 @@ public static class Program
                 Engine.HoldKey(Enum.Parse<KeyCode>(arg, true));
                 Engine.Frame();
                 break;
+            case "press":
+            case "drag":
+            case "release":
+                if (!Touch(words[0], arg))
+                    Console.WriteLine(words[0] + ": no active object of that name, or no pointer held");
+                Engine.Frame();
+                break;
             case "screen":
                 Console.Write(ScreenText());
                 break;
             case "quit":
                 return false;
             default:
-                Console.WriteLine("unknown command: " + words[0] + " (wait SECONDS, click NAME, key KEYCODE, screen, quit)");
+                Console.WriteLine("unknown command: " + words[0] + " (wait SECONDS, click NAME, key KEYCODE, press NAME X Y, drag X Y, release, screen, quit)");
                 break;
         }
         return !Engine.QuitRequested;
@@ -90,8 +97,47 @@ public static class Program
         return true;
     }
 
+    static GameObject _touched;
+    static Vector2 _position;
+
     /// <summary>
-    /// The UI as the renderer would show it: each active object under the UI root, indented.
+    /// A touch as the event system delivers it: "press NAME X Y" puts the pointer down at X,Y UI
+    /// units from the centre of the active object of that name, holding mouse button 0; "drag X Y"
+    /// moves it to X,Y from that centre; "release" lifts it.
+    /// </summary>
+    public static bool Touch(string command, string arg)
+    {
+        string[] words = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (command == "press")
+            _touched = GameObject.Find(words[0]);
+        if (_touched == null)
+            return false;
+        if (command != "release")
+        {
+            Vector3 centre = _touched.transform.position;
+            float x = float.Parse(words[^2], CultureInfo.InvariantCulture), y = float.Parse(words[^1], CultureInfo.InvariantCulture);
+            _position = new Vector2((centre.x + x) * Screen.width / 1280, (centre.y + y) * Screen.height / 720);
+        }
+        PointerEventData eventData = new PointerEventData(EventSystem.current) { position = _position };
+        if (command == "press")
+        {
+            Engine.HoldMouseButton(0);
+            _touched.GetComponent<IPointerDownHandler>()?.OnPointerDown(eventData);
+        }
+        else if (command == "drag")
+            _touched.GetComponent<IDragHandler>()?.OnDrag(eventData);
+        else
+        {
+            Engine.ReleaseMouseButton(0);
+            _touched.GetComponent<IPointerUpHandler>()?.OnPointerUp(eventData);
+            _touched = null;
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// The UI as the renderer would show it: each active object under the UI root, indented, less
+    /// those whose Canvas is disabled.
     /// </summary>
     public static string ScreenText()
     {
@@ -117,7 +163,8 @@ public static class Program
         text.AppendLine();
         foreach (Transform child in node)
         {
-            if (child.gameObject.activeSelf)
+            Canvas canvas = child.GetComponent<Canvas>();
+            if (child.gameObject.activeSelf && (canvas == null || canvas.enabled))
                 Describe(child, depth + 1, text);
         }
     }

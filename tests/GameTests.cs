@@ -176,6 +176,19 @@ public class GameTests : GameTest
     }
 
     [Fact]
+    public void ASwipeOnTheCameraAreaChoosesTheViewAndLiftingKeepsIt()
+    {
+        Play();
+        Transform target = GameObject.Find("MainCameraTarget").transform;
+        Program.Execute("press btnCameraControl 0 0");
+        Program.Execute("drag -150 0");
+        Assert.Equal(target.parent.Find("LeftCamera").localPosition, target.localPosition);
+        Program.Execute("drag 0 150");
+        Program.Execute("release");
+        Assert.Equal(target.parent.Find("BackCamera").localPosition, target.localPosition);
+    }
+
+    [Fact]
     public void ACrashCountsOnceUntilTheCarHasDrivenOnAndBumpsNever()
     {
         Play();

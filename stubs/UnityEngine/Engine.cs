@@ -22,7 +22,8 @@ namespace UnityEngine
         internal static int hold, frame;
         internal static double time;
         internal static HashSet<KeyCode> keys = new HashSet<KeyCode>(), nextKeys = new HashSet<KeyCode>();
-        internal static HashSet<int> buttons = new HashSet<int>(), nextButtons = new HashSet<int>(), released = new HashSet<int>();
+        internal static HashSet<int> buttons = new HashSet<int>(), released = new HashSet<int>(), held = new HashSet<int>(),
+            nextButtons = new HashSet<int>(), nextReleased = new HashSet<int>();
         static bool quitSent;
 
         public static string DataPath = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH")
@@ -33,7 +34,9 @@ namespace UnityEngine
 
         public static void RegisterScene(string path, Action build) => scenes[path] = build;
         public static void HoldKey(KeyCode key) => nextKeys.Add(key);
+        // A mouse button goes down on the next frame and stays held until it is released.
         public static void HoldMouseButton(int button) => nextButtons.Add(button);
+        public static void ReleaseMouseButton(int button) => nextReleased.Add(button);
 
         public static void Run(float seconds)
         {
@@ -48,8 +51,11 @@ namespace UnityEngine
             Time.deltaTime = Time.unscaledDeltaTime * Time.timeScale;
             time += Time.deltaTime;
             (keys, nextKeys) = (nextKeys, keys);
-            (released, buttons, nextButtons) = (buttons, nextButtons, released);
+            (buttons, released) = (new HashSet<int>(nextButtons.Except(held)), new HashSet<int>(nextReleased.Intersect(held)));
+            held.UnionWith(buttons);
+            held.ExceptWith(released);
             nextButtons.Clear();
+            nextReleased.Clear();
             for (var todo = Unstarted(); todo.Length > 0; todo = Unstarted())
                 foreach (var b in todo)
                     if (b.live && !b.started) { b.started = true; Send(b, "Start"); }
@@ -82,7 +88,7 @@ namespace UnityEngine
             invokes.Clear();
             routines.Clear();
             pendingScene = null;
-            keys.Clear(); nextKeys.Clear(); buttons.Clear(); nextButtons.Clear(); released.Clear();
+            keys.Clear(); nextKeys.Clear(); buttons.Clear(); nextButtons.Clear(); released.Clear(); held.Clear(); nextReleased.Clear();
             Time.timeScale = 1;
             Time.deltaTime = Time.unscaledDeltaTime = 0;
             time = 0;
