@@ -44,7 +44,7 @@ public class EveryDayPopup : ViewBase {
 	}
 
 	public override void BackKeyAction() {
-		ParkUtils.PlayClickSound(UIConstants.DefaultButtonSound);
+		ParkUtils.PlayClickSound(UIConstants.CancelButtonSound);
 		UIManager.Instance.Hide(GetViewName(), false);
 	}
 

@@ -91,6 +91,9 @@ public class GameController : MonoBehaviour
     {
 
         GameObject rootObj = GameObject.Find("GameRoot");
+        // Without a GameRoot there is no level to rebuild.
+        if (rootObj == null)
+            return;
 
         GSE_MainClass levelEditor = new GSE_MainClass();
 

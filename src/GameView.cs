@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The driving screen. It counts crashes, gold, stars and the missions left under GameRoot's
+/// The driving screen. It counts crashes, gold, stars and the missions left under the level's
 /// MissionObject, pauses the run, and ends it lost or cleared. A stage run starts with its tutorial;
 /// the other modes race a ghost. While MetaInfo.debugRecord is set the run is recorded.
 /// </summary>
@@ -73,7 +73,7 @@ public class GameView : ViewBase
     {
         _car = GameObject.Find("Player").transform.GetChild(0);
         _car.GetComponent<PlayerController>().SetButton();
-        _missionObject = GameObject.Find("GameRoot").transform.Find("MissionObject");
+        _missionObject = GameObject.Find("MissionObject").transform;
         Refresh();
 
         if (_gameMode != GameMode.GM_STAGE)

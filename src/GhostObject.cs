@@ -64,9 +64,9 @@ public class GhostObject : MonoBehaviour
     public int SetAnimation(int frame, float animationTime)
     {
         int result = 0;
-        if (_seqPos.IsPlaying()) _seqPos.onKill();
-        if (_seqRot.IsPlaying()) _seqRot.onKill();
-        if (_seqTire.IsPlaying()) _seqTire.onKill();
+        if (_seqPos.IsPlaying()) _seqPos.Complete();
+        if (_seqRot.IsPlaying()) _seqRot.Complete();
+        if (_seqTire.IsPlaying()) _seqTire.Complete();
         // Clear is checked before game over, so a run with both frames reached reports 2.
         if (_recordCar.gameClearFrame != -1 && _recordCar.gameClearFrame <= frame) return 2;
         if (_recordCar.gameOverFrame != -1 && _recordCar.gameOverFrame <= frame) return 3;

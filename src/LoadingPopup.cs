@@ -27,14 +27,17 @@ public class LoadingPopup : ViewBase
 
     private void SetChildManually()
     {
-        // SetUpdate(true) keeps the tires spinning while time scale is zero; incremental -180
-        // loops give continuous rotation, one half turn per second.
+        // Loops from an earlier call are killed first. SetUpdate(true) keeps the tires spinning
+        // while time scale is zero; incremental -180 loops give continuous rotation, one half turn
+        // per second.
+        _imgTire1.transform.DOKill();
+        _imgTire2.transform.DOKill();
         _imgTire1.transform.DORotate(new Vector3(0, 0, -180), 1f, RotateMode.Fast).SetUpdate(true).SetEase(Ease.Linear).SetLoops(-1, LoopType.Incremental);
         _imgTire2.transform.DORotate(new Vector3(0, 0, -180), 1f, RotateMode.Fast).SetUpdate(true).SetEase(Ease.Linear).SetLoops(-1, LoopType.Incremental);
     }
 
     /// <summary>
-    /// Restarts the tire loops each time it runs without killing tweens from earlier calls.
+    /// Restarts the tire loops each time it runs.
     /// </summary>
     public override void Initialize(Dictionary<string, object> options)
     {

@@ -21,7 +21,7 @@ public class PatrolCarObject : MonoBehaviour
         _moveTime = _distance / _moveVelo;
         
         var tmpPosition = transform.localPosition;
-        var tmpOffset = transform.forward * _distance;
+        var tmpOffset = transform.localRotation * Vector3.forward * _distance;
         // One loop is wait, move forward by the offset, wait, move back by the same relative
         // offset, so the car returns to its start every cycle.
         _mySequence = DOTween.Sequence()
@@ -103,6 +103,13 @@ public class PatrolCarObject : MonoBehaviour
                 _isRun = true;
             }
         }
+    }
+
+    // The endless loop is killed with the car. A car destroyed before its Start has none.
+    void OnDestroy()
+    {
+        if (_mySequence != null)
+            _mySequence.Kill();
     }
 
     void OnCollisionEnter(Collision collision)

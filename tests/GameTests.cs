@@ -347,5 +347,17 @@ public class GameTests : GameTest
         Assert.Equal(270f, rebuilt.transform.localEulerAngles.y, 3);
         Assert.Equal((2.5f, 0.3f, 6f), (rebuilt._moveVelo, rebuilt._waitTime, rebuilt._distance));
         Assert.NotNull(Root.Find("MissionObject/ParkingArea").GetComponent<ParkingArea>());
+
+        // Without a GameRoot the level is played as the scene holds it.
+        Engine.RegisterScene("Test/NoRoot", () =>
+        {
+            Scenes.Game();
+            Root.name = "Level";
+            Object.DestroyImmediate(Car);
+            Object.Instantiate(Resources.Load<GameObject>("Prefabs/Ingame/Player/PlayerCar"), GameObject.Find("Level/Player").transform);
+        });
+        Load("Test/NoRoot");
+        Assert.Equal("1", Label("lblMission"));
+        Assert.NotNull(GameObject.Find("MainCamera"));
     }
 }

@@ -98,6 +98,10 @@ public class GhostTests : GameTest
         Engine.Frame();
         Assert.Equal(new Vector3(0, 0, 2), ghost.transform.position);
         Assert.Equal(90f, ghost.transform.eulerAngles.y, 3);
+        // A move still playing is completed before the next one starts.
+        ghost.SetAnimation(0, 1f);
+        Assert.Equal(1, ghost.SetAnimation(1, 1f));
+        Assert.Equal(new Vector3(0, 0, 1), ghost.transform.position);
         Assert.Equal(0, ghost.SetAnimation(2, 1f / 60));
         Assert.Equal((3, 2, 2), (ghost.SetAnimation(3, 0), ghost.SetAnimation(4, 0), ghost.SetAnimation(9, 0)));
 

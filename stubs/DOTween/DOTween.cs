@@ -73,7 +73,7 @@ namespace DG.Tweening
             if (done && !complete) { complete = true; onComplete?.Invoke(); }
         }
 
-        internal void Kill()
+        public void Kill()
         {
             if (killed) return;
             killed = true;
@@ -143,7 +143,7 @@ namespace DG.Tweening
         static float Wrap(float a) => ((a % 360f) + 540f) % 360f - 180f;
     }
 
-    // onKill starts as dropping the steps not yet played: GhostObject calls it to cut a running move short.
+    // A sequence that has completed is emptied by the next Append or Join and plays again.
     public class Sequence : Tween
     {
         class Item { public float start; public Tween tween; public TweenCallback callback; public bool done; }
@@ -152,7 +152,7 @@ namespace DG.Tweening
         float lastInsert;
         int curLoop;
 
-        internal Sequence() => onKill = Clear;
+        internal Sequence() { }
 
         void Clear()
         {
@@ -231,6 +231,9 @@ namespace DG.Tweening
         }
 
         public static T Pause<T>(this T t) where T : Tween { t.playing = false; return t; }
+
+        // Sends a finite tween to its end at once.
+        public static void Complete(this Tween t) { if (!t.killed && !t.complete && t.loops >= 0) { t.elapsed = t.Full; t.Render(); } }
     }
 
     public static class ShortcutExtensions
