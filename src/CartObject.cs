@@ -19,7 +19,6 @@ public class CartObject : MonoBehaviour
         // velocity gives infinity.
         _moveTime = _distance / _moveVelo;
 
-        Vector3 orgPos = transform.localPosition;
         // Forward is taken once at start, so later rotation does not change the path.
         Vector3 endTout = transform.forward * _distance;
         _mySequence = DOTween.Sequence();

@@ -128,7 +128,6 @@ public class FileManager : MonoSingleton<FileManager> {
 	}
 
 	public List<string> ReadText(LANGUAGE languageCode) {
-		List<string> result = new List<string>();
 		// Loads and parses the whole table on every call.
 		string text = Resources.Load<TextAsset>("Json/textData").text;
 		TextData textData = JsonUtility.FromJson<TextData>(text);
@@ -136,7 +135,6 @@ public class FileManager : MonoSingleton<FileManager> {
 	}
 
 	public List<string> ReadText(string language) {
-		List<string> result = new List<string>();
 		string text = Resources.Load<TextAsset>("Json/textData").text;
 		TextData textData = JsonUtility.FromJson<TextData>(text);
 		return textData.GetLanguage(language);

@@ -98,7 +98,7 @@ public class GameController : MonoBehaviour
         GSE_MainClass levelEditor = new GSE_MainClass();
 
 
-        if (rootObj != null && rootObj != null)
+        if (rootObj != null)
         {
             Transform Root = rootObj.transform;
             for (int subIndex = 0; subIndex < Root.childCount; subIndex++)
@@ -204,11 +204,10 @@ public class GameController : MonoBehaviour
             string objName = levelEditorRoot.Name.Split(' ')[0];
             GameObject gameObject = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Ingame/" + topName + "/" + objName), rootObj.transform.Find(topName));
             gameObject.name = name;
-            // Dividing by 10 turns the stored tenths back into units. The float cast keeps the
-            // fractional part.
-            gameObject.transform.localPosition = new Vector3(((float)levelEditorRoot.Transform[0]), ((float)levelEditorRoot.Transform[1]), ((float)levelEditorRoot.Transform[2])) / 10;
-            gameObject.transform.localEulerAngles = new Vector3((float)levelEditorRoot.Transform[3], (float)levelEditorRoot.Transform[4], (float)levelEditorRoot.Transform[5]) / 10;
-            gameObject.transform.localScale = new Vector3((float)levelEditorRoot.Transform[6], (float)levelEditorRoot.Transform[7], (float)levelEditorRoot.Transform[8]) / 10;
+            // Dividing by 10 turns the stored tenths back into units.
+            gameObject.transform.localPosition = new Vector3(levelEditorRoot.Transform[0], levelEditorRoot.Transform[1], levelEditorRoot.Transform[2]) / 10;
+            gameObject.transform.localEulerAngles = new Vector3(levelEditorRoot.Transform[3], levelEditorRoot.Transform[4], levelEditorRoot.Transform[5]) / 10;
+            gameObject.transform.localScale = new Vector3(levelEditorRoot.Transform[6], levelEditorRoot.Transform[7], levelEditorRoot.Transform[8]) / 10;
 
             // Options are applied only when the new instance has the component. They are read from
             // Option[0], [1] and [2] in the same order they were saved.
@@ -241,9 +240,9 @@ public class GameController : MonoBehaviour
             string objName = levelEditorRoot.Name.Split(' ')[0];
             GameObject gameObject = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Ingame/" + topName + "/" + objName), rootObj.transform.Find(topName));
             gameObject.name = name;
-            gameObject.transform.localPosition = new Vector3(((float)levelEditorRoot.Transform[0]), ((float)levelEditorRoot.Transform[1]), ((float)levelEditorRoot.Transform[2])) / 10;
-            gameObject.transform.localEulerAngles = new Vector3((float)levelEditorRoot.Transform[3], (float)levelEditorRoot.Transform[4], (float)levelEditorRoot.Transform[5]) / 10;
-            gameObject.transform.localScale = new Vector3((float)levelEditorRoot.Transform[6], (float)levelEditorRoot.Transform[7], (float)levelEditorRoot.Transform[8]) / 10;
+            gameObject.transform.localPosition = new Vector3(levelEditorRoot.Transform[0], levelEditorRoot.Transform[1], levelEditorRoot.Transform[2]) / 10;
+            gameObject.transform.localEulerAngles = new Vector3(levelEditorRoot.Transform[3], levelEditorRoot.Transform[4], levelEditorRoot.Transform[5]) / 10;
+            gameObject.transform.localScale = new Vector3(levelEditorRoot.Transform[6], levelEditorRoot.Transform[7], levelEditorRoot.Transform[8]) / 10;
 
             if (gameObject.GetComponent<CartObject>() != null)
             {
@@ -269,9 +268,9 @@ public class GameController : MonoBehaviour
             string objName = levelEditorRoot.Name.Split(' ')[0];
             GameObject gameObject = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Ingame/" + topName + "/" + objName), rootObj.transform.Find(topName));
             gameObject.name = name;
-            gameObject.transform.localPosition = new Vector3(((float)levelEditorRoot.Transform[0]), ((float)levelEditorRoot.Transform[1]), ((float)levelEditorRoot.Transform[2])) / 10;
-            gameObject.transform.localEulerAngles = new Vector3((float)levelEditorRoot.Transform[3], (float)levelEditorRoot.Transform[4], (float)levelEditorRoot.Transform[5]) / 10;
-            gameObject.transform.localScale = new Vector3((float)levelEditorRoot.Transform[6], (float)levelEditorRoot.Transform[7], (float)levelEditorRoot.Transform[8]) / 10;
+            gameObject.transform.localPosition = new Vector3(levelEditorRoot.Transform[0], levelEditorRoot.Transform[1], levelEditorRoot.Transform[2]) / 10;
+            gameObject.transform.localEulerAngles = new Vector3(levelEditorRoot.Transform[3], levelEditorRoot.Transform[4], levelEditorRoot.Transform[5]) / 10;
+            gameObject.transform.localScale = new Vector3(levelEditorRoot.Transform[6], levelEditorRoot.Transform[7], levelEditorRoot.Transform[8]) / 10;
 
             if (gameObject.GetComponent<CartObject>() != null)
             {
@@ -297,9 +296,9 @@ public class GameController : MonoBehaviour
             string objName = levelEditorRoot.Name.Split(' ')[0];
             GameObject gameObject = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Ingame/" + topName + "/" + objName), rootObj.transform.Find(topName));
             gameObject.name = name;
-            gameObject.transform.localPosition = new Vector3(((float)levelEditorRoot.Transform[0]), ((float)levelEditorRoot.Transform[1]), ((float)levelEditorRoot.Transform[2])) / 10;
-            gameObject.transform.localEulerAngles = new Vector3((float)levelEditorRoot.Transform[3], (float)levelEditorRoot.Transform[4], (float)levelEditorRoot.Transform[5]) / 10;
-            gameObject.transform.localScale = new Vector3((float)levelEditorRoot.Transform[6], (float)levelEditorRoot.Transform[7], (float)levelEditorRoot.Transform[8]) / 10;
+            gameObject.transform.localPosition = new Vector3(levelEditorRoot.Transform[0], levelEditorRoot.Transform[1], levelEditorRoot.Transform[2]) / 10;
+            gameObject.transform.localEulerAngles = new Vector3(levelEditorRoot.Transform[3], levelEditorRoot.Transform[4], levelEditorRoot.Transform[5]) / 10;
+            gameObject.transform.localScale = new Vector3(levelEditorRoot.Transform[6], levelEditorRoot.Transform[7], levelEditorRoot.Transform[8]) / 10;
 
             if (gameObject.GetComponent<CartObject>() != null)
             {

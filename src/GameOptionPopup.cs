@@ -137,7 +137,7 @@ public class GameOptionPopup : ViewBase
         _btnEff.onValueChanged.RemoveAllListeners();
         _btnEff.onValueChanged.AddListener((value) =>
         {
-            OnClickEff(_btnBgm.gameObject);
+            OnClickEff(_btnEff.gameObject);
         });
     }
 

@@ -108,7 +108,7 @@ public class GamePausePopup : ViewBase
         _toggle2.onValueChanged.RemoveAllListeners();
         _toggle2.onValueChanged.AddListener((value) =>
         {
-            OnClickController2(_toggle1.gameObject);
+            OnClickController2(_toggle2.gameObject);
         });
     }
 

@@ -20,12 +20,11 @@ public class GearButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
         // The start gear must be 0 to 3 to index the four slots and the gear images.
         _cursorIndex = Consts.MetaInfo.startGear;
 
-        List<int> posGearY = new List<int>();
-        posGearY.Add(-96);
-        posGearY.Add(-32);
-        posGearY.Add(32);
-        posGearY.Add(96);
-        _listGear = posGearY;
+        _listGear = new List<int>();
+        _listGear.Add(-96);
+        _listGear.Add(-32);
+        _listGear.Add(32);
+        _listGear.Add(96);
     }
 
     // Start is called before the first frame update
@@ -109,7 +108,7 @@ public class GearButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
     private void MoveObject(Vector3 position, bool pointerUp = false)
     {
         int highGear = 0;
-        Vector3 localPos = transform.InverseTransformPoint((Vector3)position);
+        Vector3 localPos = transform.InverseTransformPoint(position);
         // Keeps the cursor between the lowest (-96) and highest (96) gear slots.
         localPos.y = Mathf.Clamp(localPos.y, _listGear[0], _listGear[_listGear.Count - 1]);
         _objCursor.transform.localPosition = new Vector3(29, localPos.y, 0);
@@ -123,7 +122,7 @@ public class GearButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
             }
             
             // A gear is chosen when the cursor is below the midpoint to the next slot, e.g. y=0
-            // lies under (-32+32)/2=0? No, equal, so it falls to gear 2.
+            // is not below (-32+32)/2=0, so it falls to gear 2.
             if (_objCursor.transform.localPosition.y < (_listGear[i] + _listGear[i+1]) / 2)
             {
                 highGear = i;

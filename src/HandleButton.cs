@@ -31,11 +31,6 @@ public class HandleButton : MonoBehaviour, IPointerDownHandler, IDragHandler, IP
 
         Rect rect = MonoSingleton<UIManager>.Instance.uiRootTransform.GetComponent<RectTransform>().rect;
 
-        float oldRangeX = rect.width;
-        float newRangeX = Screen.width;
-        float oldRangeY = rect.height;
-        float newRangeY = Screen.height;
-
         // 터치 포지션을 af화된 좌표로 변환해줌 // 좌하단이 0, 0
         Vector2 touchPosition = eventData.position + new Vector2(-Screen.width / 2f, -Screen.height / 2f);
         Vector2 center = new Vector2(transform.position.x, transform.position.y) + new Vector2(-640, -360);
@@ -69,11 +64,6 @@ public class HandleButton : MonoBehaviour, IPointerDownHandler, IDragHandler, IP
             Vector2 center = new Vector2(transform.position.x, transform.position.y) + new Vector2(-640, -360);
 
             Rect rect = MonoSingleton<UIManager>.Instance.uiRootTransform.GetComponent<RectTransform>().rect;
-
-            float oldRangeX = rect.width;
-            float newRangeX = Screen.width;
-            float oldRangeY = rect.height;
-            float newRangeY = Screen.height;
 
             Vector2 afTouchPosition = new Vector2(touchPosition.x * rect.width / Screen.width, touchPosition.y * rect.height / Screen.height);
 

@@ -33,7 +33,7 @@ public class ParticleGenerator : MonoBehaviour
                 // limit.
                 if (viewRect == Rect.zero || (viewRect != Rect.zero && viewRect.Contains(transform.position)))
                 {
-                    GameObject obj = Instantiate(particle, transform);
+                    Instantiate(particle, transform);
                 }
             }
         }

@@ -20,7 +20,6 @@ public class PatrolCarObject : MonoBehaviour
         // velocity 2 takes 2 seconds.
         _moveTime = _distance / _moveVelo;
         
-        var tmpPosition = transform.localPosition;
         var tmpOffset = transform.localRotation * Vector3.forward * _distance;
         // One loop is wait, move forward by the offset, wait, move back by the same relative
         // offset, so the car returns to its start every cycle.

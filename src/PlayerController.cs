@@ -28,7 +28,7 @@ public class PlayerController : MonoBehaviour
         string carObjectName = Consts.MetaInfo.playerCarList[MonoSingleton<MainManager>.Instance.GetCarIndex()];
         // The model goes under the first child. All later lookups for wheels, colliders and
         // cameras use that same child.
-        GameObject truckObject = (GameObject)GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/InGame/Object/" + carObjectName), transform.GetChild (0));
+        GameObject truckObject = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/InGame/Object/" + carObjectName), transform.GetChild (0));
 
         _material1 = Resources.Load<Material>("Materials/Cars_Mobile");
         _material2 = Resources.Load<Material>("Materials/Cars_Mobile_Break");
@@ -205,7 +205,6 @@ public class PlayerController : MonoBehaviour
         if (crashImmunDistance <= 0)
         {
 
-            Camera cam = GameObject.Find("MainCamera").GetComponent<Camera>();
             GameObject.Find("GameView").GetComponent<GameView>().AddCrashCount(collision.contacts[0].point);
             crashImmunDistance = Consts.MetaInfo.crashImmunDistance;
         }

@@ -145,7 +145,7 @@ public class TutorialPopup : ViewBase
 			// SetLoops(2) plays the sweep and its 0.3s pause twice before OnComplete closes the
 			// popup and calls the exit callback.
 			seq.Append(
-				DOTween.To(()=> { return angle; }, x=> { angle = x; }, angle2 , 0.8f).SetEase(Ease.Linear).SetEase(Ease.InQuad).Play()
+				DOTween.To(()=> { return angle; }, x=> { angle = x; }, angle2 , 0.8f).SetEase(Ease.InQuad).Play()
 				.OnUpdate(() =>
 				{
 					// Angles are in radians, so the hand sweeps from about 150° to 30° on a

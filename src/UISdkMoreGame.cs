@@ -11,7 +11,6 @@ public class UISdkMoreGame : MonoBehaviour {
 	public GameObject[] allIconObj;
 
 	void InitUI(){
-		int count = MoreGames.count;
 		InitPage();//전체게임보기를 초기화 합니다.
 	}
 
