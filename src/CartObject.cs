@@ -20,10 +20,10 @@ public class CartObject : MonoBehaviour
         _moveTime = _distance / _moveVelo;
 
         // Forward is taken once at start, so later rotation does not change the path.
-        Vector3 endTout = transform.forward * _distance;
+        Vector3 moveOffset = transform.forward * _distance;
         _mySequence = DOTween.Sequence();
         _mySequence.Append(transform.DOLocalMove(
-                                endTout                               
+                                moveOffset                               
                                 , _moveTime)
                                 .SetRelative()
                                 .SetEase(Ease.InOutSine))

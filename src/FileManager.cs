@@ -35,8 +35,8 @@ public class FileManager : MonoSingleton<FileManager> {
 		return result;
 	}
 
-	public void WriteHardInfo(HardWareInfo userInfo) {
-		string text = JsonUtility.ToJson(userInfo);
+	public void WriteHardInfo(HardWareInfo hardWareInfo) {
+		string text = JsonUtility.ToJson(hardWareInfo);
 		Instance.WriteFile(text, "/Json/hardwareInfo.json");
 	}
 
