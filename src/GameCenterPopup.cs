@@ -132,7 +132,7 @@ public class GameCenterPopup : ViewBase
         // The back key closes the popup the same way a tap on the background does.
         if (MonoSingleton<UIManager>.Instance.IsTopView(GetViewName()) && !lockButton)
         {
-            ParkUtils.PlayClickSound("Sounds/SFX/Sn6");
+            ParkUtils.PlayClickSound(Consts.UIConstants.CancelButtonSound);
             if (!DOTween.IsTweening(_imgPopup.transform))
             {
                 _lockButton = true;
@@ -160,7 +160,7 @@ public class GameCenterPopup : ViewBase
         if (MonoSingleton<UIManager>.Instance.IsTopView(GetViewName()) && !lockButton)
         {
             ParkUtils.PlayClickAction(_btnBg.transform);
-            ParkUtils.PlayClickSound("Sounds/SFX/Sn6");
+            ParkUtils.PlayClickSound(Consts.UIConstants.CancelButtonSound);
             if (!DOTween.IsTweening(_imgPopup.transform))
             {
                 _lockButton = true;
@@ -180,7 +180,7 @@ public class GameCenterPopup : ViewBase
         if (MonoSingleton<UIManager>.Instance.IsTopView(GetViewName()) && !lockButton)
         {
             ParkUtils.PlayClickAction(_btnGameCenter.transform);
-            ParkUtils.PlayClickSound("Sounds/SFX/Sn6");
+            ParkUtils.PlayClickSound(Consts.UIConstants.CancelButtonSound);
             if (!DOTween.IsTweening(_imgPopup.transform))
             {
                 _lockButton = true;
@@ -198,14 +198,14 @@ public class GameCenterPopup : ViewBase
 
     /// <summary>
     /// Unlike the background and Game Center buttons, these actions leave the popup open and play
-    /// Sn5 instead of Sn6.
+    /// the default button sound instead of the cancel sound.
     /// </summary>
     protected void OnClickMulti(GameObject go)
     {
         if (MonoSingleton<UIManager>.Instance.IsTopView(GetViewName()) && !lockButton)
         {
             ParkUtils.PlayClickAction(_btnMulti.transform);
-            ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+            ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
             MonoSingleton<AdaptManager>.Instance.SendMultiplay();
             Debug.Log("OnClickMulti");
         }
@@ -216,7 +216,7 @@ public class GameCenterPopup : ViewBase
         if (MonoSingleton<UIManager>.Instance.IsTopView(GetViewName()) && !lockButton)
         {
             ParkUtils.PlayClickAction(_btnAchieve.transform);
-            ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+            ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
             MonoSingleton<AdaptManager>.Instance.SendAchivements();
             Debug.Log("OnClickAchieve");
         }
@@ -227,7 +227,7 @@ public class GameCenterPopup : ViewBase
         if (MonoSingleton<UIManager>.Instance.IsTopView(GetViewName()) && !lockButton)
         {
             ParkUtils.PlayClickAction(_btnLeader.transform);
-            ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+            ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
             MonoSingleton<AdaptManager>.Instance.SendLeaderboards();
             Debug.Log("OnClickLeader");
         }
@@ -238,7 +238,7 @@ public class GameCenterPopup : ViewBase
         if (MonoSingleton<UIManager>.Instance.IsTopView(GetViewName()) && !lockButton)
         {
             ParkUtils.PlayClickAction(_btnSignIn.transform);
-            ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+            ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
             MonoSingleton<AdaptManager>.Instance.SendSignIn();
             Debug.Log("OnClickSignIn");
         }
@@ -249,7 +249,7 @@ public class GameCenterPopup : ViewBase
         if (MonoSingleton<UIManager>.Instance.IsTopView(GetViewName()) && !lockButton)
         {
             ParkUtils.PlayClickAction(_btnSignOut.transform);
-            ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+            ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
             MonoSingleton<AdaptManager>.Instance.SendSignOut();
             Debug.Log("OnClickSignOut");
         }

@@ -189,7 +189,7 @@ public class GameOptionPopup : ViewBase
 		if (!MonoSingleton<UIManager>.Instance.IsTopView(GetViewName()) || lockButton)
 			return;
 
-		ParkUtils.PlayClickSound("Sounds/SFX/Sn6");
+		ParkUtils.PlayClickSound(Consts.UIConstants.CancelButtonSound);
 
         if (!DOTween.IsTweening(_imgPopup.transform))
 		{
@@ -227,7 +227,7 @@ public class GameOptionPopup : ViewBase
             return;
 
         MonoSingleton<MainManager>.Instance.SetAudioBgm(_btnBgm.isOn);
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+        ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
     }
 
     protected void OnClickEff(GameObject go)
@@ -236,7 +236,7 @@ public class GameOptionPopup : ViewBase
             return;
 
         MonoSingleton<MainManager>.Instance.SetAudioEff(_btnEff.isOn);
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+        ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
     }
 
     /// <summary>
@@ -250,7 +250,7 @@ public class GameOptionPopup : ViewBase
 
         ParkUtils.PlayClickAction(_btnBg.transform);
 
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn6");
+        ParkUtils.PlayClickSound(Consts.UIConstants.CancelButtonSound);
 
         if (!DOTween.IsTweening(_imgPopup.transform))
 		{
@@ -277,7 +277,7 @@ public class GameOptionPopup : ViewBase
 
         ParkUtils.PlayClickAction(_btnGameOption.transform);
 
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn6");
+        ParkUtils.PlayClickSound(Consts.UIConstants.CancelButtonSound);
         if (!DOTween.IsTweening(_imgPopup.transform))
 		{
             _lockButton = true;
@@ -303,7 +303,7 @@ public class GameOptionPopup : ViewBase
 
         ParkUtils.PlayClickAction(_btnFacebook.transform);
 
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+        ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
 
         MonoSingleton<AdaptManager>.Instance.SendFacebook();
         Debug.Log("OnClickFacebook");
@@ -316,7 +316,7 @@ public class GameOptionPopup : ViewBase
 
         ParkUtils.PlayClickAction(_btnYoutube.transform);
 
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+        ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
 
         MonoSingleton<AdaptManager>.Instance.SendYoutube();
         Debug.Log("OnClickYoutube");
@@ -329,7 +329,7 @@ public class GameOptionPopup : ViewBase
 
         ParkUtils.PlayClickAction(_btnReward.transform);
 
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+        ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
 
         MonoSingleton<AdaptManager>.Instance.SendReward();
         Debug.Log("OnClickReward");
@@ -342,7 +342,7 @@ public class GameOptionPopup : ViewBase
 
         ParkUtils.PlayClickAction(_btnReview.transform);
 
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+        ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
 
         // The review request is given the package name held by MainManager.
         MonoSingleton<AdaptManager>.Instance.SendReview(MonoSingleton<MainManager>.Instance.packageName);
@@ -356,7 +356,7 @@ public class GameOptionPopup : ViewBase
 
         ParkUtils.PlayClickAction(_btnHelp.transform);
 
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+        ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
 
         MonoSingleton<AdaptManager>.Instance.SendHelp();
         Debug.Log("OnClickHelp");
@@ -369,7 +369,7 @@ public class GameOptionPopup : ViewBase
 
         ParkUtils.PlayClickAction(_btnShare.transform);
 
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+        ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
 
         MonoSingleton<AdaptManager>.Instance.SendShare();
         Debug.Log("OnClickShare");
@@ -386,7 +386,7 @@ public class GameOptionPopup : ViewBase
 
         ParkUtils.PlayClickAction(go.transform);
 
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+        ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
 
         MonoSingleton<UIManager>.Instance.Show<GdprPopup>();
         Debug.Log("OnClickGdpr");

@@ -167,7 +167,7 @@ public class GamePausePopup : ViewBase
     {
         MonoSingleton<AdaptManager>.Instance.SendHideMidAd();
         MonoSingleton<UIManager>.Instance.Hide(GetViewName());
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn6");
+        ParkUtils.PlayClickSound(Consts.UIConstants.CancelButtonSound);
         _continueCallback.Invoke();
     }
 
@@ -185,7 +185,7 @@ public class GamePausePopup : ViewBase
 
         MonoSingleton<MainManager>.Instance.SetControlType(0);
 
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+        ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
     }
 
     protected void OnClickController2(GameObject go)
@@ -198,7 +198,7 @@ public class GamePausePopup : ViewBase
 
         MonoSingleton<MainManager>.Instance.SetControlType(1);
 
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+        ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
     }
 
     protected void OnClickBgm(GameObject go)
@@ -207,7 +207,7 @@ public class GamePausePopup : ViewBase
             return;
 
         MonoSingleton<MainManager>.Instance.SetAudioBgm(_btnBgm.isOn);
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+        ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
     }
 
     protected void OnClickEff(GameObject go)
@@ -216,7 +216,7 @@ public class GamePausePopup : ViewBase
             return;
 
         MonoSingleton<MainManager>.Instance.SetAudioEff(_btnEff.isOn);
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+        ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
     }
 
     /// <summary>
@@ -230,7 +230,7 @@ public class GamePausePopup : ViewBase
 
         ParkUtils.PlayClickAction(_btnExit.transform);
 
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+        ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
 
         Dictionary<string, object> options = new Dictionary<string, object>();
         options.Add("type", MessagePopupType.MP_TYPE_YESNO);
@@ -258,7 +258,7 @@ public class GamePausePopup : ViewBase
 
         ParkUtils.PlayClickAction(_btnRetry.transform);
 
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+        ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
 
         Dictionary<string, object> options = new Dictionary<string, object>();
         options.Add("type", MessagePopupType.MP_TYPE_YESNO);
@@ -289,7 +289,7 @@ public class GamePausePopup : ViewBase
 
         CytarenSdk.Instance.ShowInterstitial();
 
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn6");
+        ParkUtils.PlayClickSound(Consts.UIConstants.CancelButtonSound);
         MonoSingleton<AdaptManager>.Instance.SendHideMidAd();
 
         MonoSingleton<UIManager>.Instance.Hide(GetViewName());

@@ -210,7 +210,7 @@ public class GameView : ViewBase
     {
         if (!MonoSingleton<UIManager>.Instance.IsTopView(GetViewName()) || lockButton)
             return;
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+        ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
         Time.timeScale = 0;
 
         Dictionary<string, object> options = new Dictionary<string, object>();

@@ -323,7 +323,7 @@ public class MainView : ViewBase
         if (!MonoSingleton<UIManager>.Instance.IsTopView(GetViewName()) || lockButton)
             return;
         ParkUtils.PlayClickAction(_btnExit.transform);
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+        ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
         
         MonoSingleton<UIManager>.Instance.Show<ExitGamePopup>();
         Debug.Log("OnClickExit");
@@ -334,7 +334,7 @@ public class MainView : ViewBase
         if (!MonoSingleton<UIManager>.Instance.IsTopView(GetViewName()) || lockButton)
             return;
         ParkUtils.PlayClickAction(_btnVideoReward.transform);
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+        ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
 
         // Refresh runs straight after the request so the button's interactable state picks up the
         // new ad readiness.
@@ -347,7 +347,7 @@ public class MainView : ViewBase
         if (!MonoSingleton<UIManager>.Instance.IsTopView(GetViewName()) || lockButton)
             return;
         ParkUtils.PlayClickAction(_btnGold.transform);
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+        ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
         Dictionary<string, object> options = new Dictionary<string, object>();
         // The shop calls this on close so the gold and star labels show any purchase.
         options.Add("exit", new Consts.LambdaFunc(() =>
@@ -364,7 +364,7 @@ public class MainView : ViewBase
         if (!MonoSingleton<UIManager>.Instance.IsTopView(GetViewName()) || lockButton)
             return;
         ParkUtils.PlayClickAction(_btnGameCenter_l.transform);
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+        ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
         MonoSingleton<UIManager>.Instance.Show<GameCenterPopup>();
         Debug.Log("OnClickGameCenterl");
     }
@@ -374,7 +374,7 @@ public class MainView : ViewBase
         if (!MonoSingleton<UIManager>.Instance.IsTopView(GetViewName()) || lockButton)
             return;
         ParkUtils.PlayClickAction(_btnAchieve_l.transform);
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+        ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
         MonoSingleton<AdaptManager>.Instance.SendAchivements();
         Debug.Log("OnClickAchievel");
     }
@@ -384,7 +384,7 @@ public class MainView : ViewBase
         if (!MonoSingleton<UIManager>.Instance.IsTopView(GetViewName()) || lockButton)
             return;
         ParkUtils.PlayClickAction(_btnLeader_l.transform);
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+        ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
         MonoSingleton<AdaptManager>.Instance.SendLeaderboards();
         Debug.Log("OnClickLeaderl");
     }
@@ -396,7 +396,7 @@ public class MainView : ViewBase
         if (!MonoSingleton<UIManager>.Instance.IsTopView(GetViewName()) || lockButton)
             return;
         ParkUtils.PlayClickAction(_btnMore_l.transform);
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+        ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
 
         // Loads the in-game more-games scene when it reports ready. Otherwise it hands off to the
         // platform's more-games call.
@@ -420,7 +420,7 @@ public class MainView : ViewBase
         if (!MonoSingleton<UIManager>.Instance.IsTopView(GetViewName()) || lockButton)
             return;
         ParkUtils.PlayClickAction(_btnShare_l.transform);
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+        ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
         MonoSingleton<AdaptManager>.Instance.SendShare();
         Debug.Log("OnClickSharel");
     }
@@ -432,7 +432,7 @@ public class MainView : ViewBase
         ParkUtils.PlayClickAction(_btnOption_l.transform);
         // An interstitial is requested before the options popup is shown.
         CytarenSdk.Instance.ShowInterstitial();
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+        ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
         MonoSingleton<UIManager>.Instance.Show<GameOptionPopup>();
         Debug.Log("OnClickOptionl");
     }
@@ -442,7 +442,7 @@ public class MainView : ViewBase
         if (!MonoSingleton<UIManager>.Instance.IsTopView(GetViewName()) || lockButton)
             return;
         ParkUtils.PlayClickAction(_btnShop_r.transform);
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+        ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
         Dictionary<string, object> options = new Dictionary<string, object>();
         options.Add("exit", new Consts.LambdaFunc(() =>
         {
@@ -458,7 +458,7 @@ public class MainView : ViewBase
         if (!MonoSingleton<UIManager>.Instance.IsTopView(GetViewName()) || lockButton)
             return;
         ParkUtils.PlayClickAction(go.transform);
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+        ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
         Dictionary<string, object> options = new Dictionary<string, object>();
         options.Add("exit", new Consts.LambdaFunc(() =>
         {
@@ -473,7 +473,7 @@ public class MainView : ViewBase
         if (!MonoSingleton<UIManager>.Instance.IsTopView(GetViewName()) || lockButton)
             return;
         ParkUtils.PlayClickAction(go.transform);
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+        ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
         // Challenge mode loads the shared game scene with GM_CHALLENGE in place of a stage mode.
         MonoSingleton<SceneLoader>.Instance.SceneLoad(GameScene.GetScenePath(), 0, GameMode.GM_CHALLENGE);
         Debug.Log("OnClickChallenger");
@@ -484,7 +484,7 @@ public class MainView : ViewBase
         if (!MonoSingleton<UIManager>.Instance.IsTopView(GetViewName()) || lockButton)
             return;
         ParkUtils.PlayClickAction(go.transform);
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+        ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
         MonoSingleton<AdaptManager>.Instance.SendMultiplay();
         Debug.Log("OnClickMultir");
     }

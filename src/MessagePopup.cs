@@ -104,7 +104,7 @@ public class MessagePopup : ViewBase
             // The popup is hidden before the callback runs, so anything the callback opens appears
             // after this dialog is gone.
             MonoSingleton<UIManager>.Instance.Hide(GetViewName());
-            ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+            ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
             // An OK dialog needs an "ok" callback. A null callback throws NullReferenceException
             // here.
             _okCallback();
@@ -112,7 +112,7 @@ public class MessagePopup : ViewBase
         else if (_type == MessagePopupType.MP_TYPE_YESNO)
         {
             MonoSingleton<UIManager>.Instance.Hide(GetViewName());
-            ParkUtils.PlayClickSound("Sounds/SFX/Sn6");
+            ParkUtils.PlayClickSound(Consts.UIConstants.CancelButtonSound);
             // A yes/no dialog needs a "no" callback for the same reason.
             _noCallback();
         }
@@ -146,7 +146,7 @@ public class MessagePopup : ViewBase
         if (!MonoSingleton<UIManager>.Instance.IsTopView(GetViewName()) || lockButton)
             return;
         ParkUtils.PlayClickAction(_btnNo.transform);
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn6");
+        ParkUtils.PlayClickSound(Consts.UIConstants.CancelButtonSound);
         MonoSingleton<UIManager>.Instance.Hide(GetViewName());
         _noCallback();
         Debug.Log("OnClickNo");
@@ -159,7 +159,7 @@ public class MessagePopup : ViewBase
         ParkUtils.PlayClickAction(_btnYes.transform);
         // An interstitial is requested before the dialog closes and the yes callback runs.
         CytarenSdk.Instance.ShowInterstitial();
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+        ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
         MonoSingleton<UIManager>.Instance.Hide(GetViewName());
         _yesCallback();
         Debug.Log("OnClickYes");
@@ -170,7 +170,7 @@ public class MessagePopup : ViewBase
         if (!MonoSingleton<UIManager>.Instance.IsTopView(GetViewName()) || lockButton)
             return;
         ParkUtils.PlayClickAction(_btnYes2.transform);
-        ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+        ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
         MonoSingleton<UIManager>.Instance.Hide(GetViewName());
         _okCallback();
         Debug.Log("OnClickYes2");

@@ -83,7 +83,7 @@ public class RewardPopup : ViewBase
             return;
         ParkUtils.PlayClickAction(_btnYes2.transform);
         CytarenSdk.Instance.ShowInterstitial();
-		ParkUtils.PlayClickSound("Sounds/SFX/Sn5");
+		ParkUtils.PlayClickSound(Consts.UIConstants.DefaultButtonSound);
 		// The popup is hidden before the callback runs.
 		MonoSingleton<UIManager>.Instance.Hide(GetViewName(), false);
 
