@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 using Xunit;
 
 /// <summary>
-/// The game scene (issue 6): the run from the menu, the pause popup, the car's controls, and
+/// The game scene: the run from the menu, the pause popup, the car's controls, and
 /// crashes, items and missions delivered as physics would deliver them.
 /// </summary>
 public class GameTests : GameTest

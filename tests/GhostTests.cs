@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The ghost replay, the recording of a run and the tutorials, as GameView starts them (issue 7).
+/// The ghost replay, the recording of a run and the tutorials, as GameView starts them.
 /// </summary>
 public class GhostTests : GameTest
 {

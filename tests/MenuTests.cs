@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The start, the main menu and its popups (issue 3), driven as the host drives them.
+/// The start, the main menu and its popups, driven as the host drives them.
 /// </summary>
 public class MenuTests : GameTest
 {

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The shop, the garage and the item list of the menu (issue 5), driven as the host drives them.
+/// The shop, the garage and the item list of the menu, driven as the host drives them.
 /// </summary>
 public class ShopTests : GameTest
 {
